@@ -152,9 +152,11 @@ public class AdsManager : MonoBehaviour {
     }
 
     public void ShowBanner() {
+        bannerView.Show();
     }
 
     public void HideBanner() {
+        bannerView.Hide();
     }
 
     private void RequestBanner() {
@@ -171,6 +173,7 @@ public class AdsManager : MonoBehaviour {
         // Create a smart banner at the bottom of the screen.
         bannerView = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
         AdRequest request = new AdRequest.Builder().Build();
+        bannerView.LoadAd(request);
     }
 
     public void ShowRewardBasedVideo(Action<bool> onVideoPlayed) {
@@ -261,6 +264,12 @@ public class AdsManager : MonoBehaviour {
         interstitial.OnAdClosed += HandleInterstialAdClosed;
         // Create an empty ad request.
         AdRequest request = new AdRequest.Builder().Build();
+        interstitial.LoadAd(request);
+    }
+
+    private void RequestRewardBasedVideo() {
+        rewardBasedVideo = RewardBasedVideoAd.Instance;
+        rewardBasedVideo.LoadAd(new AdRequest.Builder().Build(), androidRewardedId);
     }
 
     public void HandleRewardBasedVideoRewarded() {

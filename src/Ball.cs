@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Ball : MonoBehaviour
+public class Ball : BaseVisualPlayer
 {
     #region PRIVATE_VARIABLES
     [SerializeField]
@@ -20,7 +20,7 @@ public class Ball : MonoBehaviour
     /// <summary>
     /// Plays the death animation.
     /// </summary>
-    public void PlayDeathAnim() {
+    public override void PlayDeathAnimation() {
         // Hides the sprite so only the death particles show; ResetBall reverses both.
         ball.SetActive(false);
         dieFx.gameObject.SetActive(true);
@@ -35,13 +35,21 @@ public class Ball : MonoBehaviour
         dieFx.gameObject.SetActive(false);
     }
 
+    public override void ActivateVisualPlayer() {
+        ResetBall();
+    }
+
+    public override void DeactivateVisualPlayer() {
+        ball.SetActive(false);
+    }
+
     /// <summary>
     /// Changes the skin.
     /// </summary>
     /// <param name="_newSprite">The new sprite.</param>
     /// <param name="_texture">The texture.</param>
     /// <param name="_ballColor">Color of the ball.</param>
-    public void ChangeSkin(Sprite _newSprite, Texture _texture, Color _ballColor) {
+    public override void ChangeSkin(Sprite _newSprite, Texture _texture, Color _ballColor) {
         //Change sprite
         ballRenderer.sprite = _newSprite;
         //Change texture for explosion
@@ -57,7 +65,7 @@ public class Ball : MonoBehaviour
         }
     }
 
-    public void PlayRespawnAnimation() {
+    public override void PlayRespawnAnimation() {
         if (anim != null)
             anim.Play("RespawnBall");
         // Set active after starting the clip, so the ball appears even when anim is null.

@@ -103,6 +103,17 @@ public class Boomerang : BasePlayer
         gameObject.SetActive(false);
     }
 
+    public override void EnterIdleState()
+    {
+        rb.velocity = Vector2.zero;
+        rb.gravityScale = 0;
+    }
+
+    public override void ExitIdleState()
+    {
+        rb.gravityScale = ingameGravityScale;
+    }
+
     public override void RegisterToEvents()
     {
         EventManager.Instance.onPlayerDeath += OnPlayerDeath;

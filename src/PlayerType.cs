@@ -1,0 +1,9 @@
+/// <summary>
+/// The gameplay of a level; ThreePointLimit plays with the default player.
+/// </summary>
+public enum PlayerType {
+    DefaultPlayer,
+    FlappyPlayer,
+    Boomerang,
+    ThreePointLimit
+}
