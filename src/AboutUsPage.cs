@@ -9,11 +9,8 @@ public class AboutUsPage : AbstractMenuPage {
     #endregion
 
     #region PUBLIC_VARIABLES
-    /// <summary>
-    /// Field names and the stores in their values differ; each handler uses the field it names.
-    /// </summary>
-    public string androidPage = "http://appstore.com/examplegamestudio";
-    public string iosPage = "https://play.google.com/store/apps/developer?id=ExampleGameStudio";
+    public string androidPage = "https://play.google.com/store/apps/developer?id=ExampleGameStudio";
+    public string iosPage = "http://appstore.com/examplegamestudio";
     public string facebookPage = "fb://page/100000000000000";
     public string instagramPage = "instagram://user?username=examplegamestudio";
     #endregion
@@ -41,8 +38,11 @@ public class AboutUsPage : AbstractMenuPage {
     /// </summary>
     public void OnCheckOutButton() {
         GameManager.Instance.audioManager.PlayButtonSound();
-        // Opens androidPage on every platform.
+        #if UNITY_IPHONE
+        Application.OpenURL(iosPage);
+        #else
         Application.OpenURL(androidPage);
+        #endif
     }
 
     /// <summary>

@@ -52,6 +52,7 @@ public abstract class AbstractMenuPage : MonoBehaviour {
             panelAnimation.Stop();
             panelAnimation.Play(animationsName[1]);
             inAnimation = true;
+            StopCoroutine("playIdleCoroutine");
             StartCoroutine(HideContent(_hide));
         } else {
             container.SetActive(false);

@@ -104,7 +104,11 @@ public class AdsManager : MonoBehaviour {
         else
             HideBanner();
 
+        #if UNITY_IPHONE
+        if (Advertisement.isSupported) { Advertisement.Initialize(UnityID_IOS); }
+        #else
         if (Advertisement.isSupported) { Advertisement.Initialize(UnityID_Android); }
+        #endif
 
         this.options = new ShowOptions();
         options.resultCallback = HandleShowResult;
@@ -259,7 +263,11 @@ public class AdsManager : MonoBehaviour {
     }
 
     private void MakeNewInterstial() {
+        #if UNITY_IPHONE
+        interstitial = new InterstitialAd(iosInterstitialId);
+        #else
         interstitial = new InterstitialAd(androidInterstitialId);
+        #endif
 
         interstitial.OnAdClosed += HandleInterstialAdClosed;
         // Create an empty ad request.
@@ -269,7 +277,11 @@ public class AdsManager : MonoBehaviour {
 
     private void RequestRewardBasedVideo() {
         rewardBasedVideo = RewardBasedVideoAd.Instance;
+        #if UNITY_IPHONE
+        rewardBasedVideo.LoadAd(new AdRequest.Builder().Build(), iosRewardedId);
+        #else
         rewardBasedVideo.LoadAd(new AdRequest.Builder().Build(), androidRewardedId);
+        #endif
     }
 
     public void HandleRewardBasedVideoRewarded() {

@@ -26,8 +26,9 @@ public class AnimationWakeUp : MonoBehaviour {
             PlayAnim();
 
         for (int i = 0; i < ObjectsToAnimate.Length; i++) {
-            foreach (AnimationState state in ObjectsToAnimate[i])
-                state.speed = 1;
+            if (ObjectsToAnimate[i] != null)
+                foreach (AnimationState state in ObjectsToAnimate[i])
+                    state.speed = 1;
         }
     }
 
@@ -46,9 +47,9 @@ public class AnimationWakeUp : MonoBehaviour {
     /// </summary>
     public void StopAnim() {
         for (int i = 0; i < ObjectsToAnimate.Length; i++) {
-            // Unlike Play, these loops do not skip null entries.
-            foreach (AnimationState state in ObjectsToAnimate[i])
-                state.speed = 0;
+            if (ObjectsToAnimate[i] != null)
+                foreach (AnimationState state in ObjectsToAnimate[i])
+                    state.speed = 0;
         }
     }
 }

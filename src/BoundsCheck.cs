@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The flags combine bitwise. Floats are compared exactly, so a point at (xMin, yMin) gives
-/// LEFT|TOP = 5 and any point inside gives 0.
+/// The flags combine bitwise. A point on or beyond an edge gets its flag, so a point at (xMin, yMin)
+/// gives LEFT|TOP = 5 and any point inside gives 0.
 /// </summary>
 static class BoundsCheck
 {
@@ -15,10 +15,10 @@ static class BoundsCheck
     public static int Check(Vector2 point, Rect bounds)
     {
         int mask = 0;
-        if (point.x == bounds.xMin) mask |= LEFT;
-        if (point.x == bounds.xMax) mask |= RIGHT;
-        if (point.y == bounds.yMin) mask |= TOP;
-        if (point.y == bounds.yMax) mask |= BOTTOM;
+        if (point.x <= bounds.xMin) mask |= LEFT;
+        if (point.x >= bounds.xMax) mask |= RIGHT;
+        if (point.y <= bounds.yMin) mask |= TOP;
+        if (point.y >= bounds.yMax) mask |= BOTTOM;
         return mask;
     }
 }

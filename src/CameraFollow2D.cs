@@ -114,6 +114,7 @@ public class CameraFollow2D : MonoBehaviour
 
         currentTime = 0;
         // StopCoroutine with a name stops only coroutines that were started by name.
+        StopCoroutine("StopBlurCoroutine");
         StopCoroutine("StartBlurCoroutine");
         StartCoroutine("StartBlurCoroutine");
     }
@@ -121,6 +122,7 @@ public class CameraFollow2D : MonoBehaviour
     public void StopBlur()
     {
         currentTime = 0;
+        StopCoroutine("StartBlurCoroutine");
         StopCoroutine("StopBlurCoroutine");
         StartCoroutine("StopBlurCoroutine");
     }
@@ -134,8 +136,8 @@ public class CameraFollow2D : MonoBehaviour
         {
             currentTime += Time.deltaTime;
 
-            // Lerp clamps t to 0..1, so blurSize reaches blurMaxValue after one second.
-            blur.blurSize = Mathf.Lerp(0f, blurMaxValue, currentTime);
+            // Lerp clamps t to 0..1, so blurSize reaches blurMaxValue after blurStartTime.
+            blur.blurSize = Mathf.Lerp(0f, blurMaxValue, currentTime / blurStartTime);
 
             yield return null;
         }
@@ -154,7 +156,7 @@ public class CameraFollow2D : MonoBehaviour
         {
             currentTime += Time.deltaTime;
 
-            blur.blurSize = Mathf.Lerp(blurMaxValue, 0f, currentTime);
+            blur.blurSize = Mathf.Lerp(blurMaxValue, 0f, currentTime / blurCloseTime);
 
             yield return null;
         }

@@ -31,6 +31,7 @@ public class CameraTests : SceneTest {
         Assert.Equal(BoundsCheck.TOP, BoundsCheck.Check(new Vector2(2, 0), bounds));
         Assert.Equal(BoundsCheck.BOTTOM, BoundsCheck.Check(new Vector2(2, 2), bounds));
         Assert.Equal(0, BoundsCheck.Check(new Vector2(2, 1), bounds));
+        Assert.Equal(BoundsCheck.LEFT | BoundsCheck.BOTTOM, BoundsCheck.Check(new Vector2(-1, 3), bounds));
     }
 
     [Fact]
@@ -79,6 +80,19 @@ public class CameraTests : SceneTest {
         Host.Frame(60);
         Assert.Equal(0, blur.blurSize);
         Assert.False(blur.enabled);
+
+        // Half-second fades reach their ends, and a start during the fade-out keeps the blur on.
+        Host.Set(follow, "blurStartTime", 0.5f);
+        Host.Set(follow, "blurCloseTime", 0.5f);
+        follow.StartBlur();
+        Host.Frame(30);
+        Assert.Equal(5, blur.blurSize);
+        follow.StopBlur();
+        Host.Frame(10);
+        follow.StartBlur();
+        Host.Frame(60);
+        Assert.True(blur.enabled);
+        Assert.Equal(5, blur.blurSize);
 
         follow.DetachTarget(new Vector3(0, 0, -10));
         Host.Frame();

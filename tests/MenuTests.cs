@@ -15,7 +15,7 @@ public class MenuTests : SceneTest {
         Seen();
         var presses = new (Action press, string link, bool sound)[] {
             (page.OnFacebookBtn, "https://www.facebook.com/ExampleGameStudio/", true), (page.OnInstagramBtn, page.instagramPage, true),
-            (page.OnCheckOutButton, page.androidPage, true), (page.OnNewsletterButton, "news", false),
+            (page.OnCheckOutButton, "https://play.google.com/store/apps/developer?id=ExampleGameStudio", true), (page.OnNewsletterButton, "news", false),
             (page.OnCheckGamesButton, "games", false), (page.OnFeedbackButton, "feedback", false) };
         foreach (var press in presses) {
             press.press();
@@ -62,6 +62,15 @@ public class MenuTests : SceneTest {
         Host.Frame(30);
         Assert.False(Get<GameObject>(about, "container").activeSelf);
         Assert.True(menu.panelAnimation.IsPlaying("show"));
+
+        // Hidden during its show clip, the page plays no idle clip after the hide clip.
+        Host.Frame(30);
+        about.Show();
+        Host.Frame(5);
+        Seen();
+        about.Hide(null);
+        Host.Frame(60);
+        Assert.Equal("animation: hide\n", Seen());
     }
 
     [Fact]
