@@ -212,8 +212,8 @@ public class AdsManager : MonoBehaviour {
             if (PlayerPrefs.GetInt("RemoveAds") == 0) {
                 if (interstitial.IsLoaded())
                     interstitial.Show();
-                else
-                    Advertisement.IsReady();
+                else if (Advertisement.IsReady())
+                    Advertisement.Show();
             }
             current = 0;
         }

@@ -109,6 +109,10 @@ namespace UnityEngine.Advertisements {
             return initialized;
         }
 
+        public static void Show() {
+            Console.WriteLine("ad: video shown");
+        }
+
         public static void Show(string placementId, ShowOptions options) {
             Console.WriteLine("ad: video " + placementId + " shown");
             options.resultCallback(ShowResult.Finished);
