@@ -11,7 +11,7 @@ public class AdsTests : SceneTest {
     }
 
     [Fact]
-    public void Job06_Banner() {
+    public void Banner() {
         AdsManager ads = Ads();
         UIManager ui = Add<UIManager>(new GameObject("UI"), "pages", new AbstractMenuPage[4]);
         Host.Load();
@@ -34,7 +34,7 @@ public class AdsTests : SceneTest {
     }
 
     [Fact]
-    public void Job07_InterstitialEveryNthCall() {
+    public void InterstitialEveryNthCall() {
         AdsManager ads = Ads();
         Host.Load();
         Seen();
@@ -49,7 +49,7 @@ public class AdsTests : SceneTest {
     }
 
     [Fact]
-    public void Job08_RewardedVideo() {
+    public void RewardedVideo() {
         AdsManager ads = Ads();
         List<bool> played = new List<bool>();
         ads.ShowRewardBasedVideo(played.Add);
@@ -67,7 +67,7 @@ public class AdsTests : SceneTest {
     }
 
     [Fact]
-    public void Job09_PlayTimeAndDeaths() {
+    public void PlayTimeAndDeaths() {
         AdsManager ads = Ads();
         Host.Load();
         Host.Frame(10);

@@ -24,7 +24,7 @@ public class CameraTests : SceneTest {
     }
 
     [Fact]
-    public void Job20_BoundsMask() {
+    public void BoundsMask() {
         Rect bounds = new Rect(0, 0, 4, 2);
         Assert.Equal(BoundsCheck.LEFT, BoundsCheck.Check(new Vector2(0, 1), bounds));
         Assert.Equal(BoundsCheck.RIGHT, BoundsCheck.Check(new Vector2(4, 1), bounds));
@@ -44,7 +44,7 @@ public class CameraTests : SceneTest {
     }
 
     [Fact]
-    public void Job21_CameraFlash() {
+    public void CameraFlash() {
         GameObject owner = new GameObject("Flash");
         owner.SetActive(false);
         Image image = owner.AddComponent<Image>();
@@ -60,7 +60,7 @@ public class CameraTests : SceneTest {
     }
 
     [Fact]
-    public void Job22_CameraFollowAndBlur() {
+    public void CameraFollowAndBlur() {
         CameraFollow2D follow = Follow(1080, 2220, out Rigidbody2D target);
         BlurOptimized blur = follow.GetComponent<BlurOptimized>();
         Host.Load();

@@ -4,7 +4,7 @@ using Xunit;
 
 public class GameTests : SceneTest {
     [Fact]
-    public void Job01_GameStart() {
+    public void GameStart() {
         Boomerang player = Game<Boomerang>(PlayerType.Boomerang);
         game.userData.MusicOn = false;
         Host.Load();
@@ -18,7 +18,7 @@ public class GameTests : SceneTest {
     }
 
     [Fact]
-    public void Job02_PlayAndGameOver() {
+    public void PlayAndGameOver() {
         Boomerang player = Game<Boomerang>(PlayerType.Boomerang);
         Host.Load();
         Record();
@@ -30,7 +30,7 @@ public class GameTests : SceneTest {
     }
 
     [Fact]
-    public void Job15_VisualAttachAndDetach() {
+    public void VisualAttachAndDetach() {
         Boomerang boomerang = Game<Boomerang>(PlayerType.Boomerang);
         boomerang.transform.position = new Vector3(1, 2, 0);
         ball.transform.position = new Vector3(5, 5, 0);
@@ -52,7 +52,7 @@ public class GameTests : SceneTest {
     }
 
     [Fact]
-    public void Job17_ScoringAHoop() {
+    public void ScoringAHoop() {
         Game<Boomerang>(PlayerType.Boomerang);
         BasketScript hoop = Hoop(-2);
         Host.Load();
@@ -117,7 +117,7 @@ public class GameTests : SceneTest {
     }
 
     [Fact]
-    public void Job18_BoomerangPlayer() {
+    public void BoomerangPlayer() {
         Boomerang player = Game<Boomerang>(PlayerType.Boomerang);
         Host.Load();
         game.StartGame();
@@ -163,7 +163,7 @@ public class GameTests : SceneTest {
     }
 
     [Fact]
-    public void Job19_DefaultAndFlappyPlayers() {
+    public void DefaultAndFlappyPlayers() {
         FlappyPlayer player = Game<FlappyPlayer>(PlayerType.FlappyPlayer);
         Host.Load();
         Assert.True(player.isPerfect);

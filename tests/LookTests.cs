@@ -5,7 +5,7 @@ using Xunit;
 
 public class LookTests : SceneTest {
     [Fact]
-    public void Job10_AnimationLoop() {
+    public void AnimationLoop() {
         Animation anim = new GameObject("Spinner").AddComponent<Animation>();
         anim.AddClip(Clip(1), "spin");
         AnimationLoop loop = Add<AnimationLoop>(anim.gameObject, "anim", anim, "animName", "spin", "loopStartTime", 0.6f);
@@ -18,7 +18,7 @@ public class LookTests : SceneTest {
     }
 
     [Fact]
-    public void Job11_WakeUpAnimations() {
+    public void WakeUpAnimations() {
         Animation anim = new GameObject("Door").AddComponent<Animation>();
         anim.AddClip(Clip(2), "open");
         AnimationWakeUp wakeUp = Add<AnimationWakeUp>(new GameObject("WakeUp"), "ObjectsToAnimate", new[] { anim });
@@ -42,7 +42,7 @@ public class LookTests : SceneTest {
     }
 
     [Fact]
-    public void Job12_SoundSettings() {
+    public void SoundSettings() {
         Game<Boomerang>(PlayerType.Boomerang);
         game.userData.SoundOn = false;
         Host.Load();
@@ -83,7 +83,7 @@ public class LookTests : SceneTest {
     }
 
     [Fact]
-    public void Job13_GameSounds() {
+    public void GameSounds() {
         Events();
         Audio();
         List<AudioClip> debug = new List<AudioClip>();
@@ -120,7 +120,7 @@ public class LookTests : SceneTest {
     }
 
     [Fact]
-    public void Job14_BallLook() {
+    public void BallLook() {
         Ball();
         Host.Load();
         GameObject sprite = Get<GameObject>(ball, "ball");
@@ -151,7 +151,7 @@ public class LookTests : SceneTest {
     }
 
     [Fact]
-    public void Job16_HoopExplosion() {
+    public void HoopExplosion() {
         Events();
         GameObject fx = new GameObject("Explosion");
         fx.SetActive(false);

@@ -5,7 +5,7 @@ using Xunit;
 
 public class MenuTests : SceneTest {
     [Fact]
-    public void Job03_AboutUsLinks() {
+    public void AboutUsLinks() {
         Game<Boomerang>(PlayerType.Boomerang);
         AboutUsPage page = Page(3);
         page.newsletterLink = "news";
@@ -26,7 +26,7 @@ public class MenuTests : SceneTest {
     }
 
     [Fact]
-    public void Job04_BackFromAPage() {
+    public void BackFromAPage() {
         Game<Boomerang>(PlayerType.Boomerang);
         AboutUsPage page = Page(3);
         UIManager ui = Add<UIManager>(new GameObject("UI"), "pages", new AbstractMenuPage[] { null, null, page, null });
@@ -42,7 +42,7 @@ public class MenuTests : SceneTest {
     }
 
     [Fact]
-    public void Job05_PageShowAndHideAnimation() {
+    public void PageShowAndHideAnimation() {
         AboutUsPage menu = Page(3);
         AboutUsPage about = Page(3);
         Animation panel = about.panelAnimation;
