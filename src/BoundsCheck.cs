@@ -7,10 +7,10 @@ using UnityEngine;
 static class BoundsCheck
 {
 
-    public static readonly int TOP = (1);
-    public static readonly int BOTTOM = (2);
-    public static readonly int LEFT = (4);
-    public static readonly int RIGHT = (8);
+    public static readonly int TOP = 1;
+    public static readonly int BOTTOM = 2;
+    public static readonly int LEFT = 4;
+    public static readonly int RIGHT = 8;
 
     public static int Check(Vector2 point, Rect bounds)
     {
